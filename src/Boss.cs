@@ -67,8 +67,8 @@ public class Boss : Enemy {
         // Every visible enemy bullet is removed with its vanish effect so the player is not hit
         // after the win.
         GameObject[] bullet = GameObject.FindGameObjectsWithTag("EnemyBullet");
-        foreach (GameObject go in bullet){
-            go.GetComponent<EnemyBullet>().SetFalse();
+        foreach (GameObject bu in bullet){
+            bu.GetComponent<EnemyBullet>().SetFalse();
         }
         GetComponent<Rigidbody2D>().velocity = 0*Vector3.up;
         GetComponent<SpriteRenderer>().color = new Vector4(1f, 0f, 0f, 1f);

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh engine with the start's scenes and assets, in a temporary working
+/// directory for save.dat.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	static bool registered;
+	readonly string old_dir = Directory.GetCurrentDirectory(), dir = Path.Combine(Path.GetTempPath(), "shmup-" + Guid.NewGuid());
+	readonly List<string> paths = new List<string>();
+	protected readonly List<string> Logs = new List<string>();
+
+	protected GameTest()
+	{
+		if (!registered) { GameScenes.Register(); registered = true; }
+		Directory.CreateDirectory(dir);
+		Directory.SetCurrentDirectory(dir);
+		GameManagerGod.HISCORE = GameManagerGod.HISCORE_ASSIST = GameManagerGod.HISCORE_ORIGINAL = 0;
+		GameManagerGod.STARTSTAGE = GameManagerGod.MAXSTAGE = 1;
+		GameManagerGod.DEBUG = GameManagerGod.ASSIST = false;
+		UnityEngine.Random.InitState(1);
+		Engine.Log = Logs.Add;
+		Engine.Reset();
+	}
+
+	public void Dispose()
+	{
+		foreach (string p in paths) Resources.Unregister(p);
+		Engine.Reset();
+		Directory.SetCurrentDirectory(old_dir);
+		Directory.Delete(dir, true);
+	}
+
+	protected static void Load(int scene) => Engine.Reset(scene);
+	/// <summary>Holds the inputs for that many seconds, then lets go.</summary>
+	protected static void Hold(float seconds, params string[] inputs) { Input.Set(inputs); Engine.Seconds(seconds); Input.Set(); }
+	/// <summary>One frame pressed, one frame released.</summary>
+	protected static void Press(params string[] inputs) { Input.Set(inputs); Engine.Step(); Input.Set(); Engine.Step(); }
+	protected static void Wait(float seconds) => Engine.Seconds(seconds);
+	protected void Register(string path, UnityEngine.Object asset) { Resources.Register(path, asset); paths.Add(path); }
+	protected static int Count(string sound) => Engine.Played.Count(s => s == sound);
+	protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+	protected static Emitter Emitter => Find<Emitter>();
+	protected static GameObject Ship => GameObject.FindWithTag("Player");
+
+	protected static void WriteSave(int maxstage, int assist, int original)
+	{
+		using var w = new BinaryWriter(File.Create("save.dat"));
+		w.Write(maxstage); w.Write(assist); w.Write(original);
+	}
+	protected static int[] ReadSave()
+	{
+		byte[] b = File.ReadAllBytes("save.dat");
+		return Enumerable.Range(0, b.Length / 4).Select(i => BitConverter.ToInt32(b, i * 4)).ToArray();
+	}
+}
