@@ -108,11 +108,11 @@ public static class GameScenes
 
 	static Sprite[] Sheet(string name, int count) => Enumerable.Range(0, count).Select(i => new Sprite(name + "_" + i)).ToArray();
 
-	static GameObject Child(GameObject parent, string name, float x, float y, float angle = 0f, bool active = true)
+	static GameObject Child(GameObject parent, string name, float x, float y, float angle = 0f, bool active = true, float z = 0f)
 	{
 		var g = new GameObject(name);
 		g.transform.parent = parent.transform;
-		g.transform.localPosition = new Vector3(x, y, 0);
+		g.transform.localPosition = new Vector3(x, y, z);
 		g.transform.Rotate(0, 0, angle);
 		g.SetActive(active);
 		return g;
@@ -216,10 +216,12 @@ public static class GameScenes
 		camera.AddComponent<ScreenOverlay>();
 
 		var emitter = new GameObject("Emitter");
-		Sprite(emitter, "stagename", 0, 1, false).AddComponent<Rigidbody2D>().gravityScale = 0;
+		// The banner and the bonus lines slide in to their places at z -0.5.
+		Child(emitter, "stagename", 0, 1, 0, false, -0.5f).AddComponent<SpriteRenderer>();
+		emitter.transform.GetChild(0).gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
 		for (int i = 1; i <= 3; i++)
 		{
-			GameObject line = Child(emitter, "bonus" + i, 0, 4 - i, 0, false);
+			GameObject line = Child(emitter, "bonus" + i, -2, 4 - i, 0, false, -0.5f);
 			line.AddComponent<Rigidbody2D>().gravityScale = 0;
 			line.AddComponent<SpriteFont>();
 		}

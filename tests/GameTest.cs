@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		if (Engine.ErrorCount > 0) System.Console.WriteLine(string.Join("\n", Logs));
 		foreach (string p in paths) Resources.Unregister(p);
 		Engine.Reset();
 		Directory.SetCurrentDirectory(old_dir);

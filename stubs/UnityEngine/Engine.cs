@@ -45,7 +45,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object, coroutine and input and resets time; then loads scene n if given.</summary>
 		public static void Reset(int level = -1)
 		{
-			foreach (GameObject g in scene) g.destroyed = true;
+			foreach (GameObject g in scene) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
 			scene.Clear(); coroutines.Clear(); to_destroy.Clear(); Played.Clear();
 			Physics2D.Reset(); Input.Set(); Input.Set();
 			Time.Reset(); ErrorCount = 0; FrameCount = 0; QuitRequested = false; level_to_load = -1;
