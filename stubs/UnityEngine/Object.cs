@@ -10,7 +10,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; } = "";
+		string name_ = "";
+		public virtual string name { get => name_; set => name_ = value; }
 		internal bool destroyed;
 
 		/// <summary>Unity's null: a destroyed object equals null.</summary>
@@ -146,6 +147,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
