@@ -59,7 +59,7 @@ public static class GameScenes
 		Resources.Register("Effect/piece", Engine.Prefab("piece", g =>
 		{
 			g.AddComponent<SelfDisable>();
-			for (int i = 0; i < 3; i++) Pooled(Child(g, "piece" + i, 0, 0), 0.4f);
+			for (int i = 0; i < 3; i++) Pooled(Child(g, "bit" + i, 0, 0), 0.4f);
 		}));
 		foreach (string e in new[] { "explosion_bossfire", "explosion_boss", "explosion_bosscore", "groundsmall_under" })
 			Resources.Register("Effect/" + e, Engine.Prefab(e, g => { g.AddComponent<SpriteRenderer>(); g.AddComponent<SelfDestroy_time>().waittime = 2f; }));
