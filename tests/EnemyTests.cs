@@ -13,10 +13,10 @@ public class EnemyTests : GameTest
 	/// <summary>Loads the game scene with the enemy in stage 1's first wave and waits for the wave.</summary>
 	GameObject Run(GameObject enemy, float x = 0, float y = 6)
 	{
-		Register("Data/EnemyData", Rig.Data());
+		if (Resources.Load("Data/EnemyData") == null) Register("Data/EnemyData", Rig.Data());
 		Register("Wave/stage1/0", Rig.Wave(enemy, x, y));
 		Load(2);
-		Wait(3.05f);
+		Wait(3.1f);
 		return GameObject.Find(enemy.name);
 	}
 
@@ -75,5 +75,82 @@ public class EnemyTests : GameTest
 			Assert.NotEqual(start, e.transform.position);
 			Assert.True(e.GetComponent<Rigidbody2D>().velocity.magnitude > 1f, "leaves");
 		}
+	}
+
+	[Theory]
+	[InlineData(typeof(TunksmallStage2), "Small", "smallexplosion", "expsmall", "groundsmall_under(Clone)")]
+	[InlineData(typeof(TunkmiddleStage2), "Small", "smallexplosion", "expsmall", "groundsmall_under(Clone)")]
+	[InlineData(typeof(Turret), "Small", "smallexplosion", "expsmall", "ground(Clone)")]
+	[InlineData(typeof(ItemCareer), "Middle", "middleexplosion", "expmiddle", "bom(Clone)")]
+	[InlineData(typeof(Twin), "Big", "bigexplosion", "expbig", null)]
+	public void A_shot_down_enemy_explodes_scores_and_leaves_what_it_leaves(Type type, string layer, string sound, string effect, string left)
+	{
+		GameObject e = Run(Rig.Enemy(type, layer, 4), 0, 3);
+		Shoot(e);
+		if (layer == "Big") Wait(1.1f);
+		Assert.True(e == null);
+		Assert.Contains(sound, Engine.Played);
+		Assert.NotNull(GameObject.Find(effect));
+		Assert.Equal(305, Emitter.score);
+		if (left != null) Assert.NotNull(GameObject.Find(left));
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	[Fact]
+	public void Hp_comes_from_the_data_row_shots_take_their_power_and_only_a_kill_scores()
+	{
+		Entity_EnemyData data = Rig.Data();
+		data.param.Add(new Entity_EnemyData.Param { name = "second", hp = 10, point = 700 });
+		Register("Data/EnemyData", data);
+		GameObject prefab = Rig.Enemy(typeof(Middle), "Middle", 1);
+		prefab.GetComponent<Enemy>().index = 3;
+		GameObject e = Run(prefab, 0, 3);
+		Enemy enemy = e.GetComponent<Enemy>();
+		Assert.Equal(10f, enemy.hp);
+		Object.Instantiate((GameObject)Resources.Load("Shot/frontball"), e.transform.position, Quaternion.identity);
+		Wait(0.1f);
+		Assert.Equal(8f, enemy.hp);
+		Object.Instantiate((GameObject)Resources.Load("Shot/laser"), e.transform.position, Quaternion.identity);
+		Wait(0.1f);
+		Assert.Equal(4f, enemy.hp);
+		Object.Destroy(e);
+		Wait(0.1f);
+		Assert.Equal(10, Emitter.score);
+
+		GameObject small = Object.Instantiate(Rig.Enemy(typeof(Small), "Small", 0), new Vector3(2, 3, 0), Quaternion.identity);
+		Wait(0.1f);
+		small.GetComponent<Enemy>().hp = 50;
+		Object.Instantiate((GameObject)Resources.Load("Shot/laser"), small.transform.position, Quaternion.identity);
+		Wait(0.1f);
+		Assert.True(small == null);
+		Assert.Equal(315, Emitter.score);
+	}
+
+	[Fact]
+	public void A_BigFleet_turret_shot_down_takes_one_of_its_lives_and_the_last_one_sinks_it()
+	{
+		GameObject fleet = Rig.Enemy(typeof(BigFleet), "Big", 6, g =>
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				var t = new GameObject("turret" + i);
+				Rig.Body(t, "Middle");
+				t.AddComponent<BigfleetTurret>().index = 2;
+				t.transform.parent = g.transform.GetChild(0);
+				t.transform.localPosition = new Vector3(2 * i - 1, 0, 0);
+			}
+		});
+		GameObject e = Run(fleet, 0, 3);
+		BigFleet b = e.GetComponent<BigFleet>();
+		b.hp = 9999;
+		Shoot(GameObject.Find("turret0"));
+		Assert.Equal(13, b.life);
+		Assert.Contains("middleexplosion", Engine.Played);
+		b.life = 1;
+		Shoot(GameObject.Find("turret1"));
+		Wait(1.2f);
+		Assert.True(e == null);
+		Assert.Contains("bigexplosion", Engine.Played);
+		Assert.NotNull(GameObject.Find("explosion(Clone)"));
 	}
 }
