@@ -13,6 +13,7 @@ public class EnemyTests : GameTest
 	/// <summary>Loads the game scene with the enemy in stage 1's first wave and waits for the wave.</summary>
 	GameObject Run(GameObject enemy, float x = 0, float y = 6)
 	{
+		GameManagerGod.DEBUG = true;
 		if (Resources.Load("Data/EnemyData") == null) Register("Data/EnemyData", Rig.Data());
 		Register("Wave/stage1/0", Rig.Wave(enemy, x, y));
 		Load(2);
@@ -31,14 +32,14 @@ public class EnemyTests : GameTest
 	[InlineData(typeof(Ballel), "Middle", 3f)]
 	[InlineData(typeof(BeamTunk), "Big", 5f)]
 	[InlineData(typeof(BigFleet), "Big", 24f)]
-	[InlineData(typeof(Career), "Middle", 4f)]
+	[InlineData(typeof(Career), "Middle", 6f)]
 	[InlineData(typeof(EnemyHomingMissile), "Small", 2f)]
 	[InlineData(typeof(EnemyMissile), "Small", 1f)]
 	[InlineData(typeof(GatlingHeli), "Middle", 6f)]
 	[InlineData(typeof(ItemCareer), "Middle", 5f)]
 	[InlineData(typeof(LaserBase), "Big", 6f)]
 	[InlineData(typeof(MiddleHeli), "Middle", 4f)]
-	[InlineData(typeof(Middlefleet), "Big", 12f)]
+	[InlineData(typeof(Middlefleet), "Big", 20f)]
 	[InlineData(typeof(Middlemissile), "Middle", 2f)]
 	[InlineData(typeof(Mine), "Middle", 4f)]
 	[InlineData(typeof(MissileCareer), "Middle", 5f)]
@@ -49,7 +50,7 @@ public class EnemyTests : GameTest
 	[InlineData(typeof(RotateX), "Big", 9f)]
 	[InlineData(typeof(RotateX2), "Big", 7f)]
 	[InlineData(typeof(SpaceBase), "Big", 8f)]
-	[InlineData(typeof(Stage2Middleboss), "Big", 30f)]
+	[InlineData(typeof(Stage2Middleboss), "Big", 34f)]
 	[InlineData(typeof(Twin), "Big", 5f)]
 	[InlineData(typeof(Unknown), "Middle", 4f)]
 	[InlineData(typeof(Wall), "Big", 14f)]

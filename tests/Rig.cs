@@ -37,15 +37,13 @@ public static class Rig
 		return g;
 	}
 
-	/// <summary>n children, each with three children that have one child of their own.</summary>
+	/// <summary>n children, each with four children that have one child of their own.</summary>
 	public static void Tree(GameObject g, int n)
 	{
 		for (int i = 0; i < n; i++)
 		{
 			GameObject c = Node(g, "c" + i);
-			for (int j = 0; j < 3; j++) Node(Node(c, "c" + i + j), "m");
-			c.transform.GetChild(1).localPosition = new Vector3(-0.5f, 0, 0);
-			c.transform.GetChild(2).localPosition = new Vector3(0.5f, 0, 0);
+			for (int j = 0; j < 4; j++) Node(Node(c, "c" + i + j), "m").transform.parent.localPosition = new Vector3(0.5f * j - 0.75f, 0, 0);
 		}
 	}
 
@@ -96,9 +94,9 @@ public static class Rig
 	}
 
 	/// <summary>A wave holding the enemy at (x, y).</summary>
-	public static GameObject Wave(GameObject enemy, float x, float y) => Engine.Prefab("wave", g =>
+	public static GameObject Wave(GameObject enemy, float x, float y, float waittime = 100) => Engine.Prefab("wave", g =>
 	{
-		g.AddComponent<Wave>().waittime = 100;
+		g.AddComponent<Wave>().waittime = waittime;
 		enemy.transform.parent = g.transform;
 		enemy.transform.localPosition = new Vector3(x, y, 0);
 	});
