@@ -105,4 +105,35 @@ public class BossTests : GameTest
 		Assert.Equal(Math.Min(stage + 1, 5), ReadSave()[0]);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
+
+	[Fact]
+	public void The_fortress_bombs_burst_at_4_2_and_0_and_its_children_reach_their_rows_fire_and_leave()
+	{
+		Run(typeof(Stage1fortres), 1);
+		var bursts = new System.Collections.Generic.HashSet<float>();
+		var rows = new System.Collections.Generic.List<Vector3>();
+		int aimed = 0, leaving = 0;
+		for (int i = 0; i < 30 * 20; i++)
+		{
+			Wait(0.05f);
+			foreach (GameObject b in GameObject.FindGameObjectsWithTag("EnemyBullet").Where(b => b.name == "bomexp(Clone)"))
+				bursts.Add((float)Math.Round(b.transform.position.y, 2));
+			foreach (Fortreschld c in Object.FindObjectsOfType<Fortreschld>())
+			{
+				Vector2 v = c.GetComponent<Rigidbody2D>().velocity;
+				rows.Add(c.transform.position);
+				if (v.y < -1) leaving++;
+			}
+			aimed = Math.Max(aimed, GameObject.FindGameObjectsWithTag("EnemyBullet").Count(b => b.name == "orange_small(Clone)"));
+		}
+		Assert.Equal(new[] { 0f, 2f, 4f }, bursts.OrderBy(y => y));
+		Assert.Empty(Object.FindObjectsOfType<Stage1bossBom>());
+		for (int i = 0; i < 10; i++)
+		{
+			Assert.Contains(rows, p => Vector3.Distance(p, new Vector3(3, 4 - 0.5f * i, 0)) < 0.1f);
+			Assert.Contains(rows, p => Vector3.Distance(p, new Vector3(-3, 4 - 0.5f * i, 0)) < 0.1f);
+		}
+		Assert.True(aimed > 0 && leaving > 0);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
 }
