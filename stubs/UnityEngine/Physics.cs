@@ -13,12 +13,12 @@ namespace UnityEngine
 	{
 		public Vector2 velocity { get; set; }
 		public float gravityScale { get; set; } = 1f;
-		public float mass { get; set; } = 1f;
+		/// <summary>With a mass of 1: an impulse changes the velocity at once, a force over one fixed step.</summary>
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force * (Time.fixedDeltaTime / mass);
+			velocity += mode == ForceMode2D.Impulse ? force : force * Time.fixedDeltaTime;
 		internal override void CopyFrom(Component src, Dictionary<Object, Object> map)
 		{
-			var r = (Rigidbody2D)src; velocity = r.velocity; gravityScale = r.gravityScale; mass = r.mass;
+			var r = (Rigidbody2D)src; velocity = r.velocity; gravityScale = r.gravityScale;
 		}
 	}
 
@@ -68,7 +68,6 @@ namespace UnityEngine
 	{
 		internal static readonly string[] names = new string[32];
 		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
-		public static int NameToLayer(string name) => Array.IndexOf(names, name);
 		/// <summary>Host-facing: the project's layer names.</summary>
 		public static void SetName(int layer, string name) => names[layer] = name;
 	}

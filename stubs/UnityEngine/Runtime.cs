@@ -31,7 +31,6 @@ namespace UnityEngine
 			get { if (own == null && shared != null) own = new Material(shared); return own; }
 			set { own = value; shared = value; }
 		}
-		public Material sharedMaterial { get => own ?? shared; set { shared = value; own = null; } }
 		internal override void CopyFrom(Component src, Dictionary<Object, Object> map)
 		{
 			var r = (Renderer)src; enabled = r.enabled; sortingLayerName = r.sortingLayerName; shared = r.own ?? r.shared;
