@@ -75,8 +75,10 @@ public class RunTests : GameTest
 	{
 		GameManagerGod.STARTSTAGE = GameManagerGod.MAXSTAGE = 5;
 		GameManagerGod.ASSIST = true;
+		GameManagerGod.HISCORE_ASSIST = 777;
 		Load(2);
 		Wait(6.3f);
+		Assert.Equal(777, GameManagerGod.HISCORE);
 		Assert.Equal("lastbossbgm", Music.clip.name);
 		Assert.NotNull(Ship.GetComponent<PlayerAssist>());
 		Ship.transform.position = new Vector3(1, -3, 0);
