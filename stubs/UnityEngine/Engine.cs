@@ -266,16 +266,11 @@ namespace UnityEngine
 		/// <summary>Steps frames for that many seconds of unscaled time.</summary>
 		public static void Seconds(float s) => Step((int)Math.Round(s / Time.FRAME));
 
-		internal static void SendTrigger(GameObject g, Collider2D other)
+		/// <summary>Calls a message (a trigger, an animation event) on every behaviour of an active object, enabled or not, as Unity does.</summary>
+		internal static void Send(GameObject g, string method, object arg = null)
 		{
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
-				if (!b.destroyed && g.activeInHierarchy) Call(b, "OnTriggerEnter2D", other);
-		}
-
-		internal static void SendAnimationEvent(GameObject g, string method)
-		{
-			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
-				if (!b.destroyed && g.activeInHierarchy) Call(b, method);
+				if (!b.destroyed && g.activeInHierarchy) Call(b, method, arg);
 		}
 	}
 }

@@ -101,10 +101,12 @@ namespace UnityEngine
 					if (!touching.Contains(key)) enter.Add(key);
 				}
 			touching = now;
+			// The first message may disable or hide either side, so both are looked at again before each.
+			bool Live(Collider2D c) => c.gameObject.activeInHierarchy && c.enabled;
 			foreach (var (a, b) in enter)
 			{
-				if (a.gameObject.activeInHierarchy && a.enabled && b.gameObject.activeInHierarchy && b.enabled) Engine.SendTrigger(a.gameObject, b);
-				if (a.gameObject.activeInHierarchy && a.enabled && b.gameObject.activeInHierarchy && b.enabled) Engine.SendTrigger(b.gameObject, a);
+				if (Live(a) && Live(b)) Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
+				if (Live(a) && Live(b)) Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
 			}
 		}
 

@@ -71,7 +71,7 @@ namespace UnityEngine
 			float from = time, to = time < 0 ? 0 : time + dt;
 			time = to;
 			foreach (var (t, m) in clip.events.ToList())
-				if (t > from && t <= to || from < 0 && t <= 0) Engine.SendAnimationEvent(gameObject, m);
+				if (t > from && t <= to || from < 0 && t <= 0) Engine.Send(gameObject, m);
 			if (time >= clip.length) time = clip.length + 1;
 		}
 		internal override void CopyFrom(Component src, Dictionary<Object, Object> map)
