@@ -28,7 +28,7 @@ public class Snipe : MonoBehaviour
             if(transform.rotation.y == 0){
                 i = (transform.up.y*dir.x - transform.up.x*dir.y) < 0 ? -1 : 1;
             }else{
-                i = (transform.up.y*dir.x - transform.up.x*dir.y) < 0 ? 1 : 1;
+                i = (transform.up.y*dir.x - transform.up.x*dir.y) < 0 ? 1 : -1;
             }
             transform.Rotate( 0f, 0f, i * 5 );
         }

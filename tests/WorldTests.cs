@@ -268,8 +268,11 @@ public class WorldTests : GameTest
 		Assert.True(group.transform.GetChild(0).gameObject.activeInHierarchy);
 		Assert.True(Vector3.Angle(-snipe.transform.up, Ship.transform.position - snipe.transform.position) <= 5f);
 		Ship.transform.position = new Vector3(3, 3, 0);
-		Wait(0.5f);
-		Assert.True(Vector3.Angle(-snipe.transform.up, Ship.transform.position - snipe.transform.position) <= 5f);
+		// Turrets flipped about y turn the short way too, with the ship on either side (90 degrees in 17 frames).
+		Snipe[] flipped = { Spawn<Snipe>("flipped", 0, 3), Spawn<Snipe>("flipped", 6, 3) };
+		foreach (Snipe s in flipped) s.transform.Rotate(0, 180, 0);
+		Engine.Step(20);
+		Assert.All(flipped.Append(snipe), s => Assert.True(Vector3.Angle(-s.transform.up, Ship.transform.position - s.transform.position) <= 5f));
 
 		GameObject boss = Plain("bossanim", 0, 0, 2);
 		foreach (Transform t in boss.transform) t.GetComponent<Renderer>().material = new Material("glow");
