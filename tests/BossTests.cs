@@ -8,6 +8,7 @@ using Object = UnityEngine.Object;
 /// <summary>Job 9: every boss, brought in as a stage's last wave: gauge, attacks, form change, explosion and stage end.</summary>
 public class BossTests : GameTest
 {
+	const float hp = 300;
 	static readonly string[] shots = { "charge", "laser", "beam", "missile", "mine", "bom(", "child" };
 	static int Fired => GameObject.FindGameObjectsWithTag("EnemyBullet").Length +
 		Object.FindObjectsOfType<Transform>().Count(t => t.name.EndsWith("(Clone)") && shots.Any(t.name.Contains));
@@ -24,7 +25,12 @@ public class BossTests : GameTest
 	static GameObject Boss(Type type) => Rig.Enemy(type, "Big", 13, g =>
 	{
 		if (type == typeof(Stage1boss)) g.transform.GetChild(2).gameObject.AddComponent<Snipe>().enabled = false;
-		if (type == typeof(Stage4boss)) { Rig.Tree(g, 1); Part(g.transform.GetChild(13), typeof(Stage4bossweapon)); }
+		if (type == typeof(Stage4boss))
+		{
+			Rig.Tree(g, 1);
+			Rig.Tree(g.transform.GetChild(13).GetChild(2).gameObject, 3);
+			Part(g.transform.GetChild(13), typeof(Stage4bossweapon));
+		}
 		if (type == typeof(Stage5boss))
 		{
 			Part(g.transform.GetChild(12), typeof(Stage5bossWeapon));
@@ -48,11 +54,13 @@ public class BossTests : GameTest
 		GameManagerGod.DEBUG = true;
 		GameObject prefab = Boss(type);
 		Enemy e = prefab.GetComponent<Enemy>();
-		(e.index, e.hp) = (0, 1000);
+		(e.index, e.hp) = (0, hp);
 		Register("Data/EnemyData", Rig.Data());
 		Register($"Wave/stage{stage}/3", Rig.Wave(prefab, 0, 6, 1));
 		Load(2);
-		Wait(6.4f);
+		Wait(0.5f);
+		Volleys();
+		Wait(4.6f);
 		return (Boss)Object.FindObjectsOfType<Enemy>().First(b => b.GetType() == type);
 	}
 
@@ -73,21 +81,20 @@ public class BossTests : GameTest
 		for (float t = 0; t < attack; t += 0.5f) { Wait(0.5f); fired = Math.Max(fired, Fired); }
 		Assert.True(fired > 0, "attacks");
 
-		boss.hp = 1000 * (threshold + 0.02f);
-		Wait(0.1f);
-		Assert.Equal(0, Count("bigfire"));
-		boss.hp = 1000 * (threshold - 0.02f);
-		Engine.Step();
-		Assert.NotEqual(0, Count("bigfire"));
+		// The ship's volleys, from the pool's shots made before the boss came, bring it past the threshold.
+		float before = boss.hp;
+		for (int i = 0; Count("bigfire") == 0 && i < 1200; i++) { before = boss.hp; Attack(boss.transform, i); }
+		Assert.InRange(before, hp * threshold, hp);
+		Assert.InRange(boss.hp, 1, hp * threshold - 0.01f);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("EnemyBullet"));
-		Assert.Equal(threshold - 0.02f, GameObject.Find("Gage").transform.GetChild(0).localScale.x, 3);
+		Assert.Equal(boss.hp / hp, GameObject.Find("Gage").transform.GetChild(0).localScale.x, 3);
 		fired = 0;
 		for (float t = 0; t < attack; t += 0.5f) { Wait(0.5f); fired = Math.Max(fired, Fired); }
 		Assert.True(fired > 0, "attacks after the form change");
 
 		Vector3 hud = GameObject.Find("GUI").transform.position;
 		float wait = type == typeof(Stage5boss) ? 4.5f : 1f;
-		boss.hp = 0;
+		for (int i = 0; boss.hp > 0 && i < 1200; i++) Attack(boss.transform, i);
 		Wait(0.5f);
 		if (type != typeof(Stage5boss))
 		{

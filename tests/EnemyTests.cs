@@ -10,14 +10,17 @@ public class EnemyTests : GameTest
 	static int Bullets => GameObject.FindGameObjectsWithTag("EnemyBullet").Length;
 	static int Spawned => Object.FindObjectsOfType<Transform>().Count(t => t.parent == null && t.name.EndsWith("(Clone)") && t.GetComponent<Enemy>() != null || t.name.StartsWith("charge") || t.name.StartsWith("laser") || t.name.StartsWith("beam") || t.name.StartsWith("bom(") || t.name.StartsWith("child"));
 
-	/// <summary>Loads the game scene with the enemy in stage 1's first wave and waits for the wave.</summary>
-	GameObject Run(GameObject enemy, float x = 0, float y = 6)
+	/// <summary>Loads the game scene with the enemy in stage 1's first wave and waits for the wave; with fired, the
+	/// ship fires first, so the pool's shots are made before the enemy appears.</summary>
+	GameObject Run(GameObject enemy, float x = 0, float y = 6, bool fired = false)
 	{
 		GameManagerGod.DEBUG = true;
 		if (Resources.Load("Data/EnemyData") == null) Register("Data/EnemyData", Rig.Data());
 		Register("Wave/stage1/0", Rig.Wave(enemy, x, y));
 		Load(2);
-		Wait(3.1f);
+		Wait(0.5f);
+		if (fired) Volleys();
+		Wait(fired ? 1.3f : 2.6f);
 		return GameObject.Find(enemy.name);
 	}
 
@@ -86,13 +89,13 @@ public class EnemyTests : GameTest
 	[InlineData(typeof(Twin), "Big", "bigexplosion", "expbig", null)]
 	public void A_shot_down_enemy_explodes_scores_and_leaves_what_it_leaves(Type type, string layer, string sound, string effect, string left)
 	{
-		GameObject e = Run(Rig.Enemy(type, layer, 4), 0, 3);
-		Shoot(e);
+		GameObject e = Run(Rig.Enemy(type, layer, 4), 0, 3, true);
+		for (int i = 0; i < 120 && e != null && e.GetComponent<Enemy>().hp > 0; i++) Attack(e.transform, i);
 		if (layer == "Big") Wait(1.1f);
 		Assert.True(e == null);
 		Assert.Contains(sound, Engine.Played);
 		Assert.NotNull(GameObject.Find(effect));
-		Assert.Equal(305, Emitter.score);
+		Assert.Equal(300 + 5 * Count("hit"), Emitter.score);
 		if (left != null) Assert.NotNull(GameObject.Find(left));
 		Assert.Equal(0, Engine.ErrorCount);
 	}

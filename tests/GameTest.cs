@@ -46,6 +46,19 @@ public abstract class GameTest : IDisposable
 	/// <summary>One frame pressed, one frame released.</summary>
 	protected static void Press(params string[] inputs) { Input.Set(inputs); Engine.Step(); Input.Set(); Engine.Step(); }
 	protected static void Wait(float seconds) => Engine.Seconds(seconds);
+	/// <summary>Three volleys 0.4 s apart (1.3 s): the pool then holds as many shots as a steady attack keeps in the air.</summary>
+	protected static void Volleys() { for (int i = 0; i < 3; i++) { Press("Fire1"); Wait(0.4f); } }
+	/// <summary>One frame of a player's attack: the ship steers under the target and taps Fire1 every 24th frame.</summary>
+	protected static void Attack(Transform target, int frame)
+	{
+		float dx = target.position.x - Ship.transform.position.x;
+		var held = new List<string>();
+		if (Math.Abs(dx) > 0.15f) held.Add(dx > 0 ? "Right" : "Left");
+		if (frame % 24 == 0) held.Add("Fire1");
+		Input.Set(held.ToArray());
+		Engine.Step();
+		Input.Set();
+	}
 	protected void Register(string path, UnityEngine.Object asset) { Resources.Register(path, asset); paths.Add(path); }
 	protected static int Count(string sound) => Engine.Played.Count(s => s == sound);
 	protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();

@@ -101,12 +101,11 @@ namespace UnityEngine
 					if (!touching.Contains(key)) enter.Add(key);
 				}
 			touching = now;
-			// The first message may disable or hide either side, so both are looked at again before each.
-			bool Live(Collider2D c) => c.gameObject.activeInHierarchy && c.enabled;
+			// Both sides of each pair found in the step get their message, whatever the first message did.
 			foreach (var (a, b) in enter)
 			{
-				if (Live(a) && Live(b)) Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
-				if (Live(a) && Live(b)) Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
+				Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
+				Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
 			}
 		}
 
