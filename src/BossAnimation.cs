@@ -35,8 +35,8 @@ public class BossAnimation : MonoBehaviour
 			float f = 0;
 			for (int i = 0; i < 10; i++)
 			{
-				sr.color = new Vector4(f,f,f,1);
 				f += 0.1f;
+				sr.color = new Vector4(f,f,f,1);
 				yield return new WaitForSeconds(0.05f);
 			}
 			yield return new WaitForSeconds(0.5f);

@@ -153,8 +153,7 @@ public class Enemy : MonoBehaviour
     }
 
 	/// <summary>
-	/// Ring of way shots starting from the opposite side. 360/way is integer division, so way that
-	/// does not divide 360 leaves a gap, e.g. way 7 steps 51 degrees.
+	/// Ring of way shots starting from the opposite side, 360/way degrees apart.
 	/// </summary>
 	protected void Fire_circle_blue(Transform tr, int num, int way, float speed) {
         if(tr == null) return;
@@ -162,7 +161,7 @@ public class Enemy : MonoBehaviour
 		tr.Rotate(0f, 0f, 180f);
 		for(int j=0; j<way; j++) {
 			pe.FireBullet_blue(num, speed, 0f, tr);
-			tr.Rotate(0f, 0f, 360/way);
+			tr.Rotate(0f, 0f, 360f/way);
 		}
 		tr.Rotate(0f, 0f, 180f);
 	}
@@ -173,7 +172,7 @@ public class Enemy : MonoBehaviour
 		tr.Rotate(0f, 0f, 180f);
 		for(int j=0; j<way; j++) {
 			pe.FireBullet_orange(num, speed, 0f, tr);
-			tr.Rotate(0f, 0f, 360/way);
+			tr.Rotate(0f, 0f, 360f/way);
 		}
 		tr.Rotate(0f, 0f, 180f);
     }
@@ -184,7 +183,7 @@ public class Enemy : MonoBehaviour
 		tr.Rotate(0f, 0f, 180f);
 		for(int j=0; j<way; j++) {
 			pe.FireBullet_green(num, speed, 0f, tr);
-			tr.Rotate(0f, 0f, 360/way);
+			tr.Rotate(0f, 0f, 360f/way);
 		}
 		tr.Rotate(0f, 0f, 180f);
     }
@@ -198,6 +197,7 @@ public class Enemy : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		Destroy(go);
 		
+		if(tr == null) yield break;
         sp.playSE("laser");
 		go = Instantiate(laser, tr.position, tr.rotation) as GameObject;
 		go.transform.parent = tr;
@@ -215,6 +215,7 @@ public class Enemy : MonoBehaviour
 
 		// Five steps of -0.2 x-scale narrow the laser to zero width before it is destroyed.
 		for(int i=0; i < 5; i++){
+			if(go == null) break;
 			go.transform.localScale = go.transform.localScale - new Vector3(0.2f, 0f, 0f);
 			yield return new WaitForSeconds(0.05f);
 		}
@@ -322,7 +323,7 @@ public class Enemy : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Unlike Fire_laser, it checks tr and go again because the owner may be destroyed during the
+	/// Like Fire_laser, it checks tr and go again because the owner may be destroyed during the
 	/// waits.
 	/// </summary>
 	protected IEnumerator Fire_Beam(Transform tr, float waittime, GameObject charge, GameObject beam) {
@@ -343,8 +344,8 @@ public class Enemy : MonoBehaviour
 		// Twenty steps of 0.05 make y-scale 1.0 over about 0.4 seconds.
 		for(int i=0; i < 20; i++){
 			if(go != null) {
-				go.transform.GetChild(0).localScale = scale;
 				scale.y+=0.05f;
+				go.transform.GetChild(0).localScale = scale;
 			}
 			yield return new WaitForSeconds(0.02f);
 		}

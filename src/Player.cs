@@ -321,6 +321,11 @@ public class Player : MonoBehaviour {
 		}
 	}
 
+	// A ship destroyed mid-laser takes its half speed with it.
+	void OnDestroy(){
+		if (is_firing) Time.timeScale = 1.0f;
+	}
+
 	/// <summary>
 	/// Disables the ship's collider and shows child 8 for three seconds; overlapping calls can
 	/// re-enable the collider early.

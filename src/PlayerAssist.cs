@@ -267,9 +267,8 @@ public class PlayerAssist : MonoBehaviour {
 				} else if (bom > 0) {
 					// All remaining bombs are spent on one rescue, not just one.
 					bom = 0;
-					// If a laser is already running, another is started anyway; both clear
-					// is_firing when they end.
-					StartCoroutine ("Fire_laser");
+					// A laser already running serves as the rescue; a second would be cut short by it.
+					if (!is_firing) StartCoroutine ("Fire_laser");
 					StartCoroutine ("Shield");
 				}else {
 					FindObjectOfType<Emitter> ().flag_nomiss = false;
@@ -281,7 +280,7 @@ public class PlayerAssist : MonoBehaviour {
 				// A bullet hit never costs a life here, only the bomb stock or the ship.
 				if (bom > 0) {
 					bom = 0;
-					StartCoroutine ("Fire_laser");
+					if (!is_firing) StartCoroutine ("Fire_laser");
 					StartCoroutine ("Shield");
 				}else {
 					FindObjectOfType<Emitter> ().flag_nomiss = false;
@@ -301,6 +300,11 @@ public class PlayerAssist : MonoBehaviour {
 			}
 			c.gameObject.GetComponent<BomItem> ().GetEffect ();
 		}
+	}
+
+	// A ship destroyed mid-laser takes its half speed with it.
+	void OnDestroy(){
+		if (is_firing) Time.timeScale = 1.0f;
 	}
 
 	/// <summary>

@@ -34,10 +34,10 @@ public class Pool_EnemyBullet : MonoBehaviour
     }
     
     /// <summary>
-    /// Lists and prefabs are filled in Start, so firing needs Start to have run first. Prefabs load
-    /// from Resources/Bullet/&lt;name&gt;.
+    /// Lists and prefabs are filled in Awake, which AddComponent runs, so the pool can fire at once.
+    /// Prefabs load from Resources/Bullet/&lt;name&gt;.
     /// </summary>
-    void Start(){
+    void Awake(){
         
         for(int i=0; i<5; i++){
             list_blue[i] = new List<GameObject>();

@@ -15,9 +15,8 @@ public class SaveDataLoad : MonoBehaviour
 			if (bw!=null)
 			{
 				GameManagerGod.MAXSTAGE = bw.ReadInt32();
-				// The second Int32 is the assist high score in DataSave's layout; it is read into
-				// HISCORE.
-				GameManagerGod.HISCORE = bw.ReadInt32();
+				// The second Int32 is the assist high score in DataSave's layout.
+				GameManagerGod.HISCORE_ASSIST = bw.ReadInt32();
 			}
 			bw.Close();
 		}

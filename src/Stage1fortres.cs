@@ -122,7 +122,7 @@ public class Stage1fortres : Boss {
 			// 方向を変えて
 			StartCoroutine(Rotate(Vector2.right * -1));
 			// 左移動
-			yield return StartCoroutine(Move(new Vector3 (-4.5f, 2, 0f), 3f));
+			yield return StartCoroutine(Move(new Vector3 (-4.5f, 3f, 0f), 3f));
 			// 腕反射ビーム
 			foreach (Transform tr in transform.GetChild(4)) {
 				StartCoroutine (Fire_Beam (tr, 2f, beamcharge, beam));

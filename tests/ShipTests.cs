@@ -93,9 +93,11 @@ public class ShipTests : GameTest
 		Assert.False(Ship.GetComponent<CircleCollider2D>().enabled);
 		Wait(3.1f);
 		p.life = 0;
+		Hold(0.15f, "Fire1", "Fire2");
 		Hit("Big");
 		Assert.Null(Ship);
 		Assert.Equal(1, Emitter.zanki);
+		Assert.Equal(1f, Time.timeScale);
 
 		Wait(4.7f);
 		Enemy_bullet();
@@ -148,6 +150,13 @@ public class ShipTests : GameTest
 		Assert.Equal((0, 0), (p.bom, p.life));
 		Assert.NotNull(Ship);
 		Wait(3.5f);
+		p.bom = 1;
+		Hold(0.15f, "Fire1", "Fire2");
+		Hit("Small");
+		Assert.Null(Ship);
+		Assert.Equal(1f, Time.timeScale);
+		Wait(4.7f);
+		Ship.GetComponent<PlayerAssist>().bom = 0;
 		Enemy_bullet();
 		Engine.Step(2);
 		Assert.Null(Ship);

@@ -80,7 +80,6 @@ public class SystemTests : GameTest
 
 		Pool_EnemyBullet pe = Pool_EnemyBullet.Instance;
 		Pool_effect fx = Pool_effect.Instance;
-		Engine.Step();
 		Transform at = new GameObject("muzzle").transform;
 		at.position = new Vector3(3, 4, 0);
 		for (int i = 0; i < 5; i++) { pe.FireBullet_blue(i, 1, 0, at); pe.FireBullet_green(i, 1, 0, at); pe.FireBullet_orange(i, 1, 0, at); }
@@ -174,9 +173,9 @@ public class SystemTests : GameTest
 		GameManagerGod.MAXSTAGE = 0;
 		Load(0);
 		Assert.Equal((2, 500, 1000), (GameManagerGod.MAXSTAGE, GameManagerGod.HISCORE_ASSIST, GameManagerGod.HISCORE_ORIGINAL));
-		GameManagerGod.MAXSTAGE = 0;
+		(GameManagerGod.MAXSTAGE, GameManagerGod.HISCORE_ASSIST) = (0, 0);
 		new GameObject("load").AddComponent<SaveDataLoad>();
 		Engine.Step();
-		Assert.Equal((2, 500), (GameManagerGod.MAXSTAGE, GameManagerGod.HISCORE));
+		Assert.Equal((2, 500, 1000), (GameManagerGod.MAXSTAGE, GameManagerGod.HISCORE_ASSIST, GameManagerGod.HISCORE));
 	}
 }
