@@ -135,28 +135,12 @@ public class SelectGUI : MonoBehaviour
     }
     
     /// <summary>
-    /// Returns ±1 only on the frame the axis first turns that way, and 0 while it is held. lastX
-    /// tracks vertical, lastY horizontal.
+    /// Returns ±1 only on the frame the axis first turns that way, and 0 while it is held.
     /// </summary>
     int myGetAxis( string Axisname )
     {
         if(Axisname == "Vertical"){
             float a = Input.GetAxisRaw("Vertical");
-            if(a == 0){
-                lastX = 0;
-                return 0;
-            }else if(a < 0){
-                if( lastX == -1 ) return 0;
-                lastX = -1;
-                return -1;
-            }else if(a > 0){
-                if( lastX == 1 ) return 0;
-                lastX = 1;
-                return 1;
-            }
-        }
-        if(Axisname == "Horizontal"){
-            float a = Input.GetAxisRaw("Horizontal");
             if(a == 0){
                 lastY = 0;
                 return 0;
@@ -167,6 +151,21 @@ public class SelectGUI : MonoBehaviour
             }else if(a > 0){
                 if( lastY == 1 ) return 0;
                 lastY = 1;
+                return 1;
+            }
+        }
+        if(Axisname == "Horizontal"){
+            float a = Input.GetAxisRaw("Horizontal");
+            if(a == 0){
+                lastX = 0;
+                return 0;
+            }else if(a < 0){
+                if( lastX == -1 ) return 0;
+                lastX = -1;
+                return -1;
+            }else if(a > 0){
+                if( lastX == 1 ) return 0;
+                lastX = 1;
                 return 1;
             }
         }
