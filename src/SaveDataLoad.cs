@@ -10,15 +10,15 @@ public class SaveDataLoad : MonoBehaviour
 		if(System.IO.File.Exists("save.dat"))
 		{
 			System.IO.FileStream fs = new System.IO.FileStream("save.dat",System.IO.FileMode.Open,System.IO.FileAccess.Read);
-			System.IO.BinaryReader bw = new System.IO.BinaryReader(fs);
+			System.IO.BinaryReader reader = new System.IO.BinaryReader(fs);
 			
-			if (bw!=null)
+			if (reader!=null)
 			{
-				GameManagerGod.MAXSTAGE = bw.ReadInt32();
+				GameManagerGod.MAXSTAGE = reader.ReadInt32();
 				// The second Int32 is the assist high score in DataSave's layout.
-				GameManagerGod.HISCORE_ASSIST = bw.ReadInt32();
+				GameManagerGod.HISCORE_ASSIST = reader.ReadInt32();
 			}
-			bw.Close();
+			reader.Close();
 		}
 	}
 }
