@@ -45,6 +45,6 @@ public class LaserBase : Big
         yield return new WaitForSeconds(3f);
 
         // Leaves 3 seconds after the lasers start, without waiting for them to finish.
-        StartCoroutine(Accel((Vector2)transform.up * -1f, 4f));
+        StartCoroutine(Accel(transform.up * -1f, 4f));
     }
 }

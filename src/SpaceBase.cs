@@ -24,6 +24,6 @@ public class SpaceBase : Enemy
 		
 		yield return new WaitForSeconds(4);
 		
-		StartCoroutine(Accel((Vector2)dir, 6f));
+		StartCoroutine(Accel(dir, 6f));
 	}
 }

@@ -131,7 +131,7 @@ public class Stage4boss : Boss {
 		flag_homing = true;
 		while (flag_homing) {
 			if (GameObject.FindWithTag ("Player") != null) {
-				Vector2 dir = (Vector2)(GameObject.FindWithTag ("Player").transform.position - transform.position);
+				Vector2 dir = GameObject.FindWithTag ("Player").transform.position - transform.position;
 				// Only horizontal chase; impulse grows with distance and speed is clamped to
 				// maxspeed, 2 before the change and 4 after.
 				dir.y = 0;
@@ -158,7 +158,7 @@ public class Stage4boss : Boss {
 				if(Mathf.Abs(pos.x) < 4){
 					GameObject go = Instantiate(middlemissile,pos, Quaternion.identity) as GameObject;
 					go.GetComponent<Middlemissile> ().waittime = Random.Range (1f, 2f);
-					go.GetComponent<Middlemissile> ().dir = (Vector2)child.up * -1f;
+					go.GetComponent<Middlemissile> ().dir = child.up * -1f;
 					sp.playSE("missile");
 				}
 				

@@ -185,14 +185,14 @@ public class Stage5boss : Boss {
 				tr.Rotate (0, 0, 120);
 			}
 			tr.Rotate (0, 0, 60);
-			tr.Rotate (0, 0, (float)Random.Range (-30, 30));
+			tr.Rotate (0, 0, Random.Range (-30, 30));
 			yield return new WaitForSeconds (1);
 			for (int i = 0; i < 3; i++) {
 				Fire_way_blue (tr, 3, 21, 90, 2);
 				tr.Rotate (0, 0, 120);
 			}
 			tr.Rotate (0, 0, 60);
-			tr.Rotate (0, 0, (float)Random.Range (-30, 30));
+			tr.Rotate (0, 0, Random.Range (-30, 30));
 			yield return new WaitForSeconds (1);
 		}
 	}
@@ -206,7 +206,7 @@ public class Stage5boss : Boss {
 				// 4.5 and 5.
 				yield return new WaitForSeconds (2f);
 				for (int i = 0; i < 4; i++) {
-					pe.FireBullet_green (1 << 2, 3.5f + 0.5f * i, 0, tr.GetChild (0));
+					pe.FireBullet_green (4, 3.5f + 0.5f * i, 0, tr.GetChild (0));
 				}
 				sp.playSE ("shot01");
 			}
