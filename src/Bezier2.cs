@@ -24,10 +24,8 @@ public class Bezier2 : MonoBehaviour {
         }
         else
         {
-            Vector3 tmp = Vector3.zero;
             // Quadratic Bezier: at t = 0.5 the point is 0.25 start + 0.5 controler + 0.25 end.
-            tmp = Mathf.Pow(1 - t, 2) * start + 2 * (1 - t) * t * controler + t * t * end;
-            transform.position = tmp;
+            transform.position = Mathf.Pow(1 - t, 2) * start + 2 * (1 - t) * t * controler + t * t * end;
         }
 	}
 }

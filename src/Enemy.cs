@@ -366,7 +366,7 @@ public class Enemy : MonoBehaviour
 		float angle = 180f;
 		
 		// Turns by 5 percent of the remaining angle each physics step, stopping within 1 degree;
-		// the sign argument i picks the direction.
+		// the overloads below take a sign i that picks the direction.
 		while(angle > 1) {
 			angle = Vector3.Angle(dir, transform.up);
 			transform.Rotate(0f,0f,angle * 0.05f);
